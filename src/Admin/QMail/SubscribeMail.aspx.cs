@@ -45,7 +45,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
             {
                 string strContent = SiteConfig.QMail.RegValidateContext.Replace(" ", "&nbsp;");
                 string validate = "{Url}";  //替换后台的{Url}为页面中提交的邮箱
-                string MailBody = strContent.Replace(validate, "<a href='" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + Request.Form["email"] + "'>" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + Request.Form["email"].Trim() + "</a>").Replace("{UserName}", uName).Replace("\n", "<br/>");//XHEditor使用的换行符为\n
+                string MailBody = strContent.Replace(validate, "<a href='" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + HttpUtility.UrlEncode(Request.Form["email"]) + "'>" + SiteConfig.SiteInfo.SiteUrl + "/QMail/MailTo.aspx?Mail=" + HttpUtility.UrlEncode(Request.Form["email"].Trim()) + "</a>").Replace("{UserName}", uName).Replace("\n", "<br/>");//XHEditor使用的换行符为\n
                 MailBody = MailBody.Replace("<a$", "<a ");
                 string strBody = "<html>\n<title>标题</title>\n<body>\n<TABLE border=0 width='95%' align=center>\n<TBODY>\n<TR>\n<TD valign=middle align=top>\n" +
                               "内容\n<center><font color=red>签名</font>\n" +
