@@ -14,17 +14,17 @@ mail() { /usr/bin/python3 -c 'import email,email.policy as p,glob,sys
 for f in glob.glob("mail/new/*"):
  m=email.message_from_binary_file(open(f,"rb"),policy=p.default)
  if m["to"]==sys.argv[1]: print(m["from"],m["subject"],m.get_content())' $1; }
-up() { curl -s $u -d up=true -d email=$1 "${@:2}"; }
+up() { curl -s $u -d up=true --data-urlencode email=$1 "${@:2}"; }
 
 p=$(curl -s $u)
 v() { echo "$p" | sed -n "s/.*id=\"$1\" value=\"\([^\"]*\)\".*/\1/p"; }
-r=$(curl -s $u --data-urlencode __VIEWSTATE=$(v __VIEWSTATE) --data-urlencode __EVENTVALIDATION=$(v __EVENTVALIDATION) -d Button1=1 -d email=ann@a.com)
-t "a 表单订阅" '[[ $r == *提交成功* && $(ls mail/new | wc -l) == 1 && $(mail ann@a.com) == "EvreTix <service@localhost> 邮件订阅确认 "*朋友*MailTo.aspx?Mail=ann@a.com* && $(row ann@a.com) == 0\|a.com\|news\|0 ]]'
+r=$(curl -s $u --data-urlencode __VIEWSTATE=$(v __VIEWSTATE) --data-urlencode __EVENTVALIDATION=$(v __EVENTVALIDATION) -d Button1=1 --data-urlencode email=a+n@a.com)
+t "a 表单订阅" '[[ $r == *提交成功* && $(ls mail/new | wc -l) == 1 && $(mail a+n@a.com) == "EvreTix <service@localhost> 邮件订阅确认 "*朋友*MailTo.aspx?Mail=a%2bn%40a.com* && $(row a+n@a.com) == 0\|a.com\|news\|0 ]]'
 
-r=$(up ANN@a.com)
+r=$(up A+N@a.com)
 t "b 地址已存在" '[[ $r == *已存在* && $(db "SELECT COUNT(*) FROM MailManage") == 1 ]]'
 
-db "INSERT INTO UserInfo VALUES(7,'bob','pw')"
+db "INSERT INTO UserInfo VALUES(7,'bob','$(printf pw | sha256sum | tr a-f A-F | cut -c-64)')"
 r=$(up bob@b.com -b 'Login=UserName=bob&UserPwd=pw')
 r=$(up eve@b.com -b 'Login=UserName=bob&UserPwd=no')
 t "c 登录用户" '[[ $(mail bob@b.com) == *bob，您好* && $(row bob@b.com) == *\|7 && $(row eve@b.com) == *\|0 ]]'
