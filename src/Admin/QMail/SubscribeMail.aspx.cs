@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 
 public partial class QMail_SubscribeMail : System.Web.UI.Page
 {
-    B_User bull = new B_User();
+    B_User buser = new B_User();
     B_MailManage bmm = new B_MailManage();
     M_MailManage mm = new M_MailManage();
     string url = "";
@@ -30,7 +30,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
     }
     public void actions()
     {
-        M_UserInfo minfo = bull.GetLogin();
+        M_UserInfo minfo = buser.GetLogin();
         string uName = "朋友";
         if (!string.IsNullOrEmpty(minfo.UserName))
             uName = minfo.UserName;//没有用户名则用朋友替代
