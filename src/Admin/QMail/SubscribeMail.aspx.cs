@@ -37,7 +37,7 @@ public partial class QMail_SubscribeMail : System.Web.UI.Page
         string strType = "";
         if (Request.QueryString["type"] != null)
         {
-            strType = Server.HtmlEncode(Request.QueryString["type"].ToString());
+            strType = Server.HtmlEncode(Request.QueryString["type"]);
         }
         if (Request.Form["email"] != "" && System.Text.RegularExpressions.Regex.IsMatch(Request.Form["email"], @"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
         {
